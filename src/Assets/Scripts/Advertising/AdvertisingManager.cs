@@ -14,7 +14,7 @@ namespace Assets.Scripts.Advertising
     {
         [SerializeField] private DummyProvider m_dummy;
         [SerializeField] private ChartboostProvider m_chartboost;
-        [SerializeField] private FyberProvider m_fyber;
+        [SerializeField] private UnityADSManager m_fyber;
 
         private static AdvertisingManager s_instance;
 
