@@ -40,6 +40,11 @@ public abstract class EngineTest : IDisposable
         return Spawn<T>(StartupScene.Prefab<T>());
     }
 
+    protected static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+    }
+
     public void Dispose()
     {
         Console.SetOut(m_console);
