@@ -143,6 +143,12 @@ public class LocalizationTests : EngineTest
 
         text.SetMultipleTextIDs("ID_OK", "ID_OK");
         Assert.Equal("ОК" + Environment.NewLine + "ОК", uiText.text);
+
+        var textMeshObject = new GameObject("TextMesh");
+        textMeshObject.AddComponent<TextMesh>().text = "ID_OK";
+        textMeshObject.AddComponent<TextLocalization>();
+        Engine.Frame();
+        Assert.Equal("ОК", textMeshObject.GetComponent<TextMesh>().text);
     }
 
     [Fact]
