@@ -102,8 +102,9 @@ public static class StartupScene
         Engine.SetField(splash, "m_targetImage", Child("Image", splashObject).AddComponent<Image>());
         Engine.SetField(splash, "m_targetColor", Child("Color", splashObject).AddComponent<Image>());
         GameObject bar = Child("ProgressBar", splashObject);
-        Engine.SetField(bar.AddComponent<ProgressBarCircle>(), "m_bar", bar.AddComponent<Image>());
-        Engine.SetField(splash, "m_progressBar", bar.GetComponent<ProgressBarCircle>());
+        var progressBar = bar.AddComponent<ProgressBarCircle>();
+        Engine.SetField(progressBar, "m_bar", bar.AddComponent<Image>());
+        Engine.SetField(splash, "m_progressBar", progressBar);
         Engine.SetField(splash, "m_SKeys", new[] { "splash-key-1", "splash-key-2" });
         var animator = splashObject.AddComponent<Animator>();
         animator.AddState("Idle", 1f);

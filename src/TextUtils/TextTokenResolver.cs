@@ -20,11 +20,13 @@ namespace TextUtils
             m_text = text;
             foreach (TokenIdValueDescriptor token in tokens)
             {
+                bool found = false;
                 foreach (int position in text.IndexOfAll(token.tokenId))
                 {
                     m_foundTokens.Add(new KeyValuePair<int, TokenIdValueDescriptor>(position, token));
+                    found = true;
                 }
-                if (token.dataType == TokenIdValueDescriptor.DataType.DataTypeProvider && m_foundTokens.Exists(t => t.Value == token))
+                if (found && token.dataType == TokenIdValueDescriptor.DataType.DataTypeProvider)
                 {
                     ((TextTokenDataProvider)token.tokenValue).SubscribeOnTokenChanged(OnTokenChanged, token.tokenId);
                 }
