@@ -135,6 +135,10 @@ public class AdvertisingTests : EngineTest
         Spawn<DialogManager>(StartupScene.DialogsPrefab());
         AdvertisingManager ads = StartAds();
         var dialog = DialogManager.Instance.GetDialog<DialogActionConfirm>();
+        dialog.Open();
+        Engine.Frame();
+        Assert.Equal("OK", Field<TextLocalization>(dialog, "m_confirmButtonText").GetComponent<Text>().text);
+        dialog.OnConfirmButtonClick();
 
         ads.ShowNoConnectionError();
         Assert.True(dialog.gameObject.activeSelf);
@@ -145,5 +149,6 @@ public class AdvertisingTests : EngineTest
 
         ads.ShowNoOffersError();
         Assert.Equal("No offers are available now. Please try again later.", Field<TextLocalization>(dialog, "m_message").stringValue);
+        Assert.DoesNotContain("string not found", Log);
     }
 }
