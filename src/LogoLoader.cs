@@ -89,6 +89,7 @@ public class LogoLoader : MonoBehaviour
                 texture = new Texture2D(2,2);
                 www.LoadImageIntoTexture(texture);
             }
+            www.Dispose();
 
             WWW www_fone = new WWW(path2);
             while (!www_fone.isDone) { }
@@ -96,6 +97,7 @@ public class LogoLoader : MonoBehaviour
                 textureFone = new Texture2D(1, 1);
                 www_fone.LoadImageIntoTexture(textureFone);
             }
+            www_fone.Dispose();
         }
         else { //иначе читаем файлы напрямую и загружаем картинки в текстуры
             if (System.IO.File.Exists(path)) {

@@ -64,9 +64,9 @@ public class WheelScrollTest : MonoBehaviour
             RotateToElemnt(id);
         });
 
-        // The Image is added after the Button, so the Button's target graphic is not set
-        // automatically.
+        // The Image is added after the Button, so it is set as the Button's target graphic here.
         Image image = buttonGo.AddComponent<Image>();
+        button.targetGraphic = image;
         image.sprite = defaultButtonSprite;
         image.type = Image.Type.Sliced;
         image.color = Color.white;

@@ -149,6 +149,9 @@ public class LocalizationTests : EngineTest
         textMeshObject.AddComponent<TextLocalization>();
         Engine.Frame();
         Assert.Equal("ОК", textMeshObject.GetComponent<TextMesh>().text);
+
+        manager.SetLanguage("en");
+        Assert.Equal("OK" + Environment.NewLine + "OK", uiText.text);
     }
 
     [Fact]
@@ -161,6 +164,9 @@ public class LocalizationTests : EngineTest
         global.m_tokens.Add(new TokenIdValueDescriptor("{b}", TokenIdValueDescriptor.DataType.DataTypeProvider, provider));
         TextLocalization globalText = LocalizedText("ID_TOKENS");
         Assert.Equal("A and 0", globalText.stringValue);
+        provider.Increment();
+        Assert.Equal("A and 1", globalText.GetComponent<Text>().text);
+        UnityEngine.Object.Destroy(globalText.gameObject);
         provider.Increment();
         Assert.Equal("A and 1", globalText.GetComponent<Text>().text);
 

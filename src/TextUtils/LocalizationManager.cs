@@ -77,7 +77,7 @@ public class LocalizationManager : Singleton<LocalizationManager, SingletoPolicy
 		case SystemLanguage.Afrikaans:	ret = "AF";	break;
 		case SystemLanguage.Arabic:			ret = "AR";	break;
 		case SystemLanguage.Basque:		ret = "EU";	break;
-		case SystemLanguage.Belarusian:	ret = "BY";	break;
+		case SystemLanguage.Belarusian:	ret = "BE";	break;
 		case SystemLanguage.Bulgarian:		ret = "BG";	break;
 		case SystemLanguage.Catalan:		ret = "CA";	break;
 		case SystemLanguage.Chinese:		ret = "ZH";	break;

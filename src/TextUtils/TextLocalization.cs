@@ -15,12 +15,17 @@ public class TextLocalization : MonoBehaviour {
 	protected TextTokenResolver					m_tokenResolver;
 
 	protected string							m_finalStringValue;
+	protected string[]							m_stringIDs;
 
 	protected bool								m_isInitialized;
 
     protected LocalizationManager.LanguageChangedHandler    eventHandlerDelegate;
 
 	protected void OnLanguageChanged( string newLangId ) {
+		if ( m_stringIDs != null ) {
+			SetMultipleTextIDs( m_stringIDs );
+			return;
+		}
         // Re-reads the same id in the new language; the token resolver is rebuilt in SetNewText.
         LocalizationManager.StringInfo  info = LocalizationManager.Instance.GetString( stringID );
         SetNewText( info );
@@ -77,6 +82,9 @@ public class TextLocalization : MonoBehaviour {
 	}
 
 	private void OnDestroy() {
+		if ( m_tokenResolver != null ) {
+			m_tokenResolver.onProcessedStringChanged -= OnTokenResolverStringChanged;
+		}
         // Skipped while the application quits, so the manager is not looked up during shutdown.
         if ( eventHandlerDelegate != null && !LocalizationManager.IsQuiting ) {
             LocalizationManager instance = LocalizationManager.Instance;
@@ -92,6 +100,7 @@ public class TextLocalization : MonoBehaviour {
 			// Start.
 			CheckIfInitialized();
 			stringID=value.Trim();
+			m_stringIDs = null;
 			LocalizationManager.StringInfo info = LocalizationManager.Instance.GetString( stringID );
 			SetNewText( info );
 		}
@@ -100,9 +109,9 @@ public class TextLocalization : MonoBehaviour {
 	// Multiple ids per TextLocalization instance!
 	public void SetMultipleTextIDs( params string[] textIds ) {
 		CheckIfInitialized();
-		// Cleared so a later language change looks up the empty id and shows nothing rather than a
-		// single id.
+		// Cleared, as the text shows several ids; a later language change looks them all up again.
 		stringID="";
+		m_stringIDs = textIds;
 		List< LocalizationManager.StringInfo > infos = new List<LocalizationManager.StringInfo>();
 		foreach ( string id in textIds ) {
 			infos.Add( LocalizationManager.Instance.GetString(id.Trim()) );

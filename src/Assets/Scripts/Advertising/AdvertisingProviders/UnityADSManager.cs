@@ -41,7 +41,7 @@ namespace Assets.Scripts.Advertising.AdvertisingProviders {
         }
 
         public override void PrepareRewardedVideo(string currencyID) {
-            Debug.Log("PrepareRewardedVideo " + currencyId);
+            Debug.Log("PrepareRewardedVideo " + currencyID);
             currencyId = currencyID;
             // Any identifier other than "ammo" or "lives" loads nothing, and a later
             // ShowRewardedVideo then shows nothing.
