@@ -198,12 +198,12 @@ public class PaymentManager : MonoBehaviour
     /// <summary>
     /// Send all available purchase analytics
     /// </summary>
-    private void SendPurchaseToAnalytics(string roductName)
+    private void SendPurchaseToAnalytics(string productName)
     {
-        ProductInfo product = m_productsInfo.Find(p => p.ProductName == roductName);
+        ProductInfo product = m_productsInfo.Find(p => p.ProductName == productName);
         if (product == null)
         {
-            Debug.LogError("Can't find product info by product id " + roductName);
+            Debug.LogError("Can't find product info by product id " + productName);
             // Falls back to a blank product so all three analytics calls are still sent.
             product = new ProductInfo(new Products.Product());
         }
