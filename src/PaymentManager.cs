@@ -135,8 +135,7 @@ public class PaymentManager : MonoBehaviour
         }
         else
         {
-            string errorMsg = "PurchaseProduct: can't purchase product by index = " + productIndex;
-            Debug.LogError(errorMsg);
+            Debug.LogError("PurchaseProduct: can't purchase product by index = " + productIndex);
             RaisePurchaseCompleted(productName, false);
             m_currentCartType = string.Empty;
         }

@@ -427,8 +427,7 @@ public class LocalizationManager : Singleton<LocalizationManager, SingletoPolicy
 	private string GetLanguageId(string languageCode)
 	{
 		// Returns null when no language matches, which GetString treats as not found.
-		string id = languagesIDs.FirstOrDefault(i => i.Equals(languageCode, StringComparison.CurrentCultureIgnoreCase));
-		return id;
+		return languagesIDs.FirstOrDefault(i => i.Equals(languageCode, StringComparison.CurrentCultureIgnoreCase));
 	}
 }
 

@@ -156,7 +156,7 @@ namespace Assets.Scripts.Achievements
 
             // Truncating percent: 3 of 10 gives 30, 2 of 3 gives 66. Values over the target are
             // capped at 100.
-            int progressValue = (int)(((double)currentValue / (double)targetValue) * 100);
+            int progressValue = (int)(((double)currentValue / targetValue) * 100);
 
             if (progressValue > c_achProgressCompleted)
                 progressValue = c_achProgressCompleted;

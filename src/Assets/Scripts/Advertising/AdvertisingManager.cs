@@ -224,10 +224,9 @@ namespace Assets.Scripts.Advertising
             // Iteration 0 (no counted wins yet) never shows an ad.
             if (iteration < 1) return false;
 
-            int frequency = 0;
             // With the default frequency of 3, wins 1, 5, 9 and so on show an ad, with three
             // skipped between. A frequency of 0 shows an ad on every win.
-            frequency = HeroCraftSDK.API.Properties.GetInt("AdvertisingShowFrequency", 3);
+            int frequency = HeroCraftSDK.API.Properties.GetInt("AdvertisingShowFrequency", 3);
 
             return iteration == 1 || (iteration - 1) % (frequency + 1) == 0;
         }
